@@ -17,10 +17,7 @@ public class SimuMineProductInstaller : ProductInstaller
 
     public override void InstallBindings()
     {
-        bool AGX_enabled=false;
-
-
-        if (JALTALORMonoInstaller.Configuration.TryGetValue("Algorix_Enabled", out AGX_enabled) && AGX_enabled)
+        if (JALTALORMonoInstaller.Configuration.TryGetValue("Algorix_Enabled", out bool AGX_enabled) && AGX_enabled)
         {
             InstallPlugins();
             InstallAlgoryxService();
@@ -83,7 +80,7 @@ public class SimuMineProductInstaller : ProductInstaller
             Container.BindInterfacesTo<AlgoryxSimulationPlugin>().AsSingle();
         }
 
-        if ((JALTALORMonoInstaller.SimMode.IsSimulationMode()))
+        if (JALTALORMonoInstaller.SimMode.IsSimulationMode())
         {
             Container.BindInterfacesTo<AlgoryxSimulationPlugin>().AsSingle();
 
